@@ -299,9 +299,8 @@ public class Levelcomplete : MonoBehaviour {
 
 	}
 	/// <summary>
-	/// Grading by absolute seconds: under 30 gives Gold (500 + 500), over 30 and under 120 gives
-	/// Silver (200 + 200), over 120 gives Bronze (100 + 100). Exactly 30 or 120 matches no branch,
-	/// so no medal is set and levelscore keeps its previous static value.
+	/// Grading by absolute seconds: under 30 gives Gold (500 + 500), 30 and under 120 gives
+	/// Silver (200 + 200), 120 and over gives Bronze (100 + 100).
 	/// </summary>
 	void  showRating()
 	{
@@ -311,7 +310,7 @@ public class Levelcomplete : MonoBehaviour {
 		_totalSecs=Mathf.Abs(JControlledCar.timeseconds);
 		print ("time" + _totalSecs);
 
-		if ((_totalSecs > 30) && (_totalSecs <120)) 
+		if ((_totalSecs >= 30) && (_totalSecs <120)) 
 		{
 			draw2Stars = true;
 			levelscore=200;
@@ -320,7 +319,7 @@ public class Levelcomplete : MonoBehaviour {
 			medalname="Silver";
 			
 		}
-		else if (_totalSecs > 120) 
+		else if (_totalSecs >= 120) 
 		{
 			draw1Stars=true;
 			medalname="Bronze";
