@@ -45,4 +45,100 @@ public class ScreenTests {
 		AssertAt ("innerbox", 0.27f, 0.17f);
 		AssertAt ("cyrerex", 0.75f, 0.05f);
 	}
+
+	[Fact]
+	public void GradingGivesMedalScoreAndBonusAndSlidesInOnlyThatMedal ()
+	{
+		foreach (var (seconds, medal, points) in new[] { (25f, "Gold", "500"), (30f, "Silver", "200"),
+			(120f, "Bronze", "100"), (-60f, "Silver", "200") }) {
+			Scene.OpenLevelcomplete (1, seconds);
+			Scene.Run (3);
+			Assert.Equal (new[] { medal, points, points }, GUI.drawn.GetRange (0, 3));
+			foreach (string other in new[] { "Gold", "Silver", "Bronze" })
+				if (other == medal)
+					AssertAt ("medal" + other.ToLower (), 0.6f, 0.48f);
+				else
+					AssertAt ("medal" + other.ToLower (), 2, 0.33f);
+		}
+	}
+
+	[Fact]
+	public void CompletionBanksScoreAndPanelShowsTheStoredTotal ()
+	{
+		int before = PlayerPrefs.GetInt (gameEnum.Score);
+		Scene.OpenLevelcomplete (1, 130);
+		Scene.Run (3);
+		Assert.Equal (before + 200, PlayerPrefs.GetInt (gameEnum.Score));
+		Assert.Equal ((before + 200).ToString (), GUI.drawn [3]);
+	}
+
+	[Fact]
+	public void CompletionUnlocksTheNextLevelAndNeverLowersIt ()
+	{
+		int level = PlayerPrefs.GetInt (gameEnum.LevelsUnlocked) + 5;
+		Scene.OpenLevelcomplete (level, 25);
+		Scene.Run (0.01f);
+		Assert.Equal (level + 1, PlayerPrefs.GetInt (gameEnum.LevelsUnlocked));
+		Scene.OpenLevelcomplete (1, 25);
+		Scene.Run (0.01f);
+		Assert.Equal (level + 1, PlayerPrefs.GetInt (gameEnum.LevelsUnlocked));
+	}
+
+	[Fact]
+	public void ScorePanelIsDrawnAfterTwoSeconds ()
+	{
+		Scene.OpenLevelcomplete (1, 25);
+		Scene.Run (1.95f);
+		Assert.Empty (GUI.drawn);
+		Scene.Run (0.1f);
+		Assert.Equal (4, GUI.drawn.Count);
+	}
+
+	[Fact]
+	public void GoogleButtonShowsSignedIn ()
+	{
+		GSConfig.isSignG = false;
+		Levelcomplete screen = Scene.OpenLevelcomplete (1, 25);
+		Scene.Run (3);
+		Assert.NotSame (screen.GsignedIn, GameObject.Find ("google").guiTexture.texture);
+		Scene.SignIn (screen);
+		Assert.True (GSConfig.isSignG);
+		Assert.Same (screen.GsignedIn, GameObject.Find ("google").guiTexture.texture);
+
+		screen = Scene.OpenLevelcomplete (1, 25);
+		Scene.Run (0.01f);
+		Assert.Same (screen.GsignedIn, GameObject.Find ("google").guiTexture.texture);
+	}
+
+	[Fact]
+	public void LevelcompleteTapsRoute ()
+	{
+		Scene.OpenLevelcomplete (3, 25);
+		Scene.Run (3);
+		Scene.Tap ("home");
+		Assert.Equal ("LoadLevel controlspage", Application.asked [^1]);
+		Scene.Tap ("retry");
+		Assert.Equal ("Level3", Loading.levelName);
+		Assert.Equal ("LoadLevel Loading", Application.asked [^1]);
+		Scene.Tap ("nextlevel");
+		Assert.Equal (("Level4", "Level4"), (Loading.levelName, selectlevel.kklevelname));
+		Assert.Equal ("LoadLevel TruckSelection", Application.asked [^1]);
+		Scene.Tap ("mgames");
+		Scene.Tap ("cyrerex");
+		Scene.Tap ("lBorad");
+		Assert.Equal (5, Application.asked.Count);
+		Assert.All (Application.asked.GetRange (3, 2), a => Assert.StartsWith ("ExternalEval window.open('http", a));
+	}
+
+	[Fact]
+	public void StoreTapsRoute ()
+	{
+		Scene.OpenStore ();
+		Scene.Run (3);
+		Scene.Tap ("home");
+		Assert.Equal ("LoadLevel controlspage", Assert.Single (Application.asked));
+		Scene.Tap ("cyrerex");
+		Assert.Equal (2, Application.asked.Count);
+		Assert.StartsWith ("ExternalEval window.open('http", Application.asked [1]);
+	}
 }
