@@ -133,7 +133,7 @@ public class Levelcomplete : MonoBehaviour {
 	{
 		// showRating must run before the score is saved, because it sets levelscore and timebonus.
 		levelcomplete = true;
-		nextlevel=(int) JControlledCar.currentlevel;
+		nextlevel=JControlledCar.currentlevel;
 		unlocklevel = nextlevel;
 		unlocklevel=unlocklevel+1;
 
